@@ -122,6 +122,7 @@ public class GameCanvas : MonoBehaviour
 	    var go = Instantiate(craftItems[0], craftPoint.transform);
 	    go.transform.localPosition = Vector3.zero;
         go.transform.parent = null;
+	    StartCrafting(go);
 	}
 
 	/// <summary>

@@ -2,7 +2,7 @@ using CnControls;
 using UnityEngine;
 
 /// <summary>
-/// Keeps a canvas reference for the hammer; the button poll currently has no effect.
+/// The hammer: the action button crafts an object through the canvas and opens the craft panel.
 /// </summary>
 public class HammerCraft : MonoBehaviour
 {
@@ -17,6 +17,7 @@ public class HammerCraft : MonoBehaviour
 	    
 	    if (CnInputManager.GetButtonDown("MyButton"))
 	    {
+		    gameCanvas.ButtonCraft();
 	    }
     }
 }

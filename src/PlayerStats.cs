@@ -98,7 +98,7 @@ public class PlayerStats : MonoBehaviour
     {
         if (_currentHealth > 0)
         {
-            _currentHealth += damage;
+            _currentHealth -= damage;
         }
         StatusBarsUpdate();
         // The flash runs even when health is already at zero.
