@@ -37,7 +37,7 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects) go.destroyed = true;
+            foreach (Object o in objects.SelectMany(go => go.components).Concat<Object>(objects)) o.destroyed = true;
             objects.Clear();
             coroutines.Clear();
             toDestroy.Clear();
@@ -46,6 +46,7 @@ namespace UnityEngine
             Time.timeScale = 1f;
             Time.now = 0;
             quitRequested = false;
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Input.EndFrame();
             CnInputManager.EndFrame();
         }

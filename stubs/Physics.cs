@@ -200,6 +200,7 @@ namespace UnityEngine
                     else push.z = shift;
                 }
             }
+            if (best <= 0f) return;
             rb.transform.position += push;
             rb.velocity = Vector3.zero;
         }

@@ -22,5 +22,11 @@ public class HookTests : Play
 
         Do("press MyButton");
         Assert.Equal("HookPoint", hook.parent.name);
+
+        item = Object.FindObjectsOfType<ItemMove>()[0];
+        item.transform.position = new Vector3(0f, 0.2f, 6.5f);
+        Do("wait 1");
+        Assert.False(item);
+        Assert.Equal("Plank x4, Leaves x2", Inventory);
     }
 }
