@@ -33,10 +33,11 @@ public class UI_Inventory : MonoBehaviour
             Destroy(item);
         }
 
+        GameObject[] allItems = GetComponent<UI_ItemsList>().allItems;
         List<string> lines = new List<string>();
         foreach (KeyValuePair<int, int> pair in _items)
         {
-            lines.Add(GetComponent<UI_ItemsList>().allItems[pair.Key].name + " x" + pair.Value);
+            lines.Add(allItems[pair.Key].name + " x" + pair.Value);
         }
         textItems.text = string.Join("\n", lines);
     }

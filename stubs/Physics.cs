@@ -144,8 +144,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if (a.gameObject == b.gameObject || !Overlap(a, b)) continue;
+                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if ((a.isTrigger || b.isTrigger) && (ra != null || rb != null)) now[(a, b)] = true;
                     else if (!a.isTrigger && !b.isTrigger && (Moving(ra) || Moving(rb))) now[(a, b)] = false;
                 }
