@@ -31,7 +31,6 @@ public static class Game
 {
     public static void Start()
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Application.identifier = "com.example.raftsurvival";
         SceneManager.builders[0] = Scenes.Menu;
         SceneManager.builders[1] = Scenes.Game;

@@ -11,7 +11,7 @@ public class ActivateTool : MonoBehaviour
     [SerializeField] private Text _textUse;
     [SerializeField] private Image _timerUse;
     /// <summary>
-    /// Kept from the last ray cast so the use button acts on whatever was hit in that same step.
+    /// Kept from the last ray cast so the use button acts on whatever was hit in the last step.
     /// </summary>
     RaycastHit hit;
 
@@ -23,6 +23,11 @@ public class ActivateTool : MonoBehaviour
     void FixedUpdate()
     {
         CheckTool();
+    }
+
+    // A button is down for one frame only, so it is read every frame, not every physics step.
+    void Update()
+    {
         if (CnControls.CnInputManager.GetButtonDown("Use"))
         {
             onActivateTool();

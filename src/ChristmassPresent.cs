@@ -20,7 +20,8 @@ public class ChristmassPresent : MonoBehaviour
     public void GetPresent()
     {
         // The integer Range excludes its upper bound, hence the +1 to allow maxQuantity.
-        for (int i = 0; i <= UnityEngine.Random.Range(minQuantity, maxQuantity + 1); i++)
+        int quantity = UnityEngine.Random.Range(minQuantity, maxQuantity + 1);
+        for (int i = 0; i < quantity; i++)
         {
             _ui_inventory.PickupItem(itemsList[UnityEngine.Random.Range(0, itemsList.Length)]);
         }

@@ -25,11 +25,12 @@ public class DropOnDestroy : MonoBehaviour
     }
 
     /// <summary>
-    /// Also runs when the scene unloads, not only when the object is chopped.
+    /// Also runs when the scene unloads; loot is given only while the scene stays loaded.
     /// </summary>
     private void OnDestroy()
     {
         Debug.Log("Palm Destroyed");
+        if (!gameObject.scene.isLoaded) return;
 
         for (int i = 0; i < _loot.Length; i++)
         {

@@ -56,9 +56,6 @@ public class GameManager : MonoBehaviour
         {
             buttonLoadGame.interactable = false;
         }
-        
-        // This second call starts another copy of each animation loop.
-        StartAnimations();
     }
 
     public void ButtonPush(int loadParameter)

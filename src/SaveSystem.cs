@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class SaveSystem : MonoBehaviour {
@@ -22,9 +23,10 @@ public class SaveSystem : MonoBehaviour {
 			if (allItems[i].GetComponent<ItemMove>() == null)
 			{
 				// Record format: id,px,py,pz,rx,ry,rz; LoadScene splits on commas and expects
-				// exactly this order.
-				string str = allItems[i].GetComponent<UI_Item>().itemID.ToString() + "," + allItems[i].transform.position.x + "," + allItems[i].transform.position.y + "," + allItems[i].transform.position.z + ","
-						   + allItems[i].transform.eulerAngles.x + "," + allItems[i].transform.eulerAngles.y + "," + allItems[i].transform.eulerAngles.z;
+				// exactly this order. Numbers are written and read in the invariant culture, whose
+				// decimal point is never a comma.
+				string str = allItems[i].GetComponent<UI_Item>().itemID.ToString() + "," + allItems[i].transform.position.x.ToString(CultureInfo.InvariantCulture) + "," + allItems[i].transform.position.y.ToString(CultureInfo.InvariantCulture) + "," + allItems[i].transform.position.z.ToString(CultureInfo.InvariantCulture) + ","
+						   + allItems[i].transform.eulerAngles.x.ToString(CultureInfo.InvariantCulture) + "," + allItems[i].transform.eulerAngles.y.ToString(CultureInfo.InvariantCulture) + "," + allItems[i].transform.eulerAngles.z.ToString(CultureInfo.InvariantCulture);
 				PlayerPrefs.SetString(k.ToString(), str);
 				Debug.Log(allItems[i]);
 				k += 1;
@@ -45,8 +47,8 @@ public class SaveSystem : MonoBehaviour {
 				string data = PlayerPrefs.GetString(count.ToString());
 				string[] splitData = data.Split(',');
 				int itemID = int.Parse(splitData[0]);
-				Vector3 itemPosition = new Vector3(float.Parse(splitData[1]), float.Parse(splitData[2]), float.Parse(splitData[3]));
-				Vector3 itemRotation = new Vector3(float.Parse(splitData[4]), float.Parse(splitData[5]), float.Parse(splitData[6]));
+				Vector3 itemPosition = new Vector3(float.Parse(splitData[1], CultureInfo.InvariantCulture), float.Parse(splitData[2], CultureInfo.InvariantCulture), float.Parse(splitData[3], CultureInfo.InvariantCulture));
+				Vector3 itemRotation = new Vector3(float.Parse(splitData[4], CultureInfo.InvariantCulture), float.Parse(splitData[5], CultureInfo.InvariantCulture), float.Parse(splitData[6], CultureInfo.InvariantCulture));
 				// The saved id is an index into UI_ItemsList.allItems, so reordering that list
 				// changes what loads.
 				GameObject item = Instantiate(inv.GetComponent<UI_ItemsList>().allItems[itemID]);

@@ -50,15 +50,18 @@ public class SpearAttack : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Any trigger or collision, hit or not, brings the spear back to the start point.
+	/// Any trigger or collision, hit or not, brings the spear back to the start point, ready to be
+	/// thrown again.
 	/// </summary>
 	void OnTriggerEnter(Collider other) {	
 		ReturnSpear();
+		_isThrown = false;
 	}
 
 	void OnCollisionEnter(Collision collision)
 	{
 		ReturnSpear();
+		_isThrown = false;
 	}
 
 	public void Throw() {

@@ -24,6 +24,7 @@ namespace UnityEngine
         internal static readonly List<Object> toDestroy = new List<Object>();
         internal static readonly List<GameObject> loaded = new List<GameObject>();
         internal static bool loading;
+        internal static bool unloading;
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         internal static int frameCount;
 
@@ -88,8 +89,10 @@ namespace UnityEngine
 
         internal static void Load(Action build)
         {
+            unloading = true;
             foreach (GameObject go in objects.ToList())
                 if (go.transform.parent == null && !go.kept) DestroyNow(go);
+            unloading = false;
             loading = true;
             build();
             loading = false;

@@ -120,6 +120,11 @@ namespace UnityEngine
             get { return this; }
         }
 
+        public SceneManagement.Scene scene
+        {
+            get { return new SceneManagement.Scene { isLoaded = !Engine.unloading }; }
+        }
+
         public bool activeSelf
         {
             get { return active; }

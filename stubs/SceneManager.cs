@@ -1,10 +1,18 @@
-// Stand-in for Unity's SceneManager: a load takes effect at the next frame; every scene object but those kept
+// Stand-in for Unity's SceneManager and Scene: a load takes effect at the next frame; every scene object but those kept
 // by DontDestroyOnLoad is destroyed, then the host's builder for that index makes the new scene.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
+    /// <summary>
+    /// The scene an object belongs to; it is no longer loaded while it unloads.
+    /// </summary>
+    public struct Scene
+    {
+        public bool isLoaded { get; internal set; }
+    }
+
     public static class SceneManager
     {
         /// <summary>

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -122,6 +123,7 @@ public class GameTests : Play
     [Fact]
     public void BasicReviveSavesPlacedItemsAndTheReloadedGameHasThem()
     {
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         NewGame();
         UI_Item bed = Object.FindObjectsOfType<UI_Item>().First(i => i.itemID == 6);
         bed.transform.position = new Vector3(-2f, 0.825f, 2f);
@@ -132,7 +134,7 @@ public class GameTests : Play
         string[] records = Enumerable.Range(0, 7).Select(i => PlayerPrefs.GetString(i.ToString())).ToArray();
         Assert.Equal("", records[6]);
         Assert.Equal(new[] { 5, 5, 6, 7, 7, 8 }, records.Take(6).Select(r => int.Parse(r.Split(',')[0])).OrderBy(i => i));
-        Assert.Contains("6,-2,0.825,2,0,90,0", records.Select(r => string.Join(",", r.Split(',').Select(v => System.Math.Round(float.Parse(v), 3)))));
+        Assert.Contains("6,-2,0.825,2,0,90,0", records.Select(r => string.Join(",", r.Split(',').Select(v => System.Math.Round(float.Parse(v, CultureInfo.InvariantCulture), 3).ToString(CultureInfo.InvariantCulture)))));
 
         Do("wait 0.1");
         UI_Item[] placed = Object.FindObjectsOfType<UI_Item>().Where(i => !i.GetComponent<ItemMove>()).ToArray();

@@ -43,7 +43,7 @@ public class MenuTests : Play
     {
         Do("click NewGame");
         Assert.Null(Obj("PanelMenu"));
-        Assert.Equal("Loading... 9%", Text("LoadingText"));
+        Assert.Equal("Loading... 7%", Text("LoadingText"));
         string o = Out.ToString();
         int hide = o.IndexOf("AndroidApi.hideBanner");
         Assert.InRange(hide, 0, o.IndexOf("AndroidApi.showInter"));

@@ -38,7 +38,7 @@ public class WorldTests : Play
         Do("press MyButton");
         Assert.True(axe.GetComponent<AudioSource>().isPlaying);
         Assert.False(palm);
-        Assert.Equal("Plank x4, Leaves x3", Inventory);
+        Assert.Equal("Plank x4, Leaves x4", Inventory);
 
         player.position = new Vector3(1f, 1f, -1.5f);
         Do("press MyButton");
@@ -46,7 +46,7 @@ public class WorldTests : Play
         Transform eye = Camera.main.transform;
         Assert.True(Physics.Raycast(eye.position, eye.forward, out RaycastHit hit, 5f) && hit.collider.gameObject == growing);
         Assert.False(growing.GetComponent<UI_Item>().enabled);
-        Assert.Equal("Plank x4, Leaves x3", Inventory);
+        Assert.Equal("Plank x4, Leaves x4", Inventory);
     }
 
     [Fact]
@@ -125,7 +125,7 @@ public class WorldTests : Play
         Assert.Equal("SpearPoint", spear.parent.name);
         Assert.Equal(spear.parent.position, spear.position);
 
-        for (int i = 0; i < 9; i++) Do("press MyButton", "press MyButton", "wait 0.3");
+        for (int i = 0; i < 9; i++) Do("press MyButton", "wait 0.3");
         Assert.Equal(0f, Get(shark, "_health"));
         Assert.Equal("Plank x2, Leaves x2, Meat x2", Inventory);
         Assert.False(shark.GetComponent<Collider>().enabled);
@@ -149,7 +149,7 @@ public class WorldTests : Play
         present.minQuantity = present.maxQuantity = 1;
         int items = Items;
         Do("click OpenPresent", "wait 0.02");
-        Assert.Equal(items + 2, Items);
+        Assert.Equal(items + 1, Items);
         Assert.False(present);
 
         Do("wait 2.9");
