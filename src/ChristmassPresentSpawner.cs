@@ -44,10 +44,7 @@ public class ChristmassPresentSpawner : MonoBehaviour
 
     private void GenerateRandomItem()
     {
-        GameObject item = present;
-        GameObject spawnObj = Instantiate(item, spawnPos.position, item.transform.rotation) as GameObject;
-
-        spawnedObj = spawnObj;
+        spawnedObj = Instantiate(present, spawnPos.position, present.transform.rotation);
 
         cooldown = false;
     }

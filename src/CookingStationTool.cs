@@ -69,8 +69,6 @@ public class CookingStationTool : MonoBehaviour, ITool
     {
         // Only the first entry is used, as an index into the shared item list.
         GameObject item = _itemList.allItems[_spawnItemList[0]];
-        GameObject spawnObj = Instantiate(item, _spawnPosition.position, item.transform.rotation) as GameObject;
-
-        _spawnedObj = spawnObj;
+        _spawnedObj = Instantiate(item, _spawnPosition.position, item.transform.rotation);
     }
 }

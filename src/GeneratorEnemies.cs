@@ -35,8 +35,7 @@ public class GeneratorEnemies : MonoBehaviour
         DisableEnemies();
         
         var enemy = _enemies[Random.Range(0, _enemies.Length)];
-        var enemyHealth = enemy.GetComponent<IEnemy>();
-        enemyHealth.Respawn();
+        enemy.GetComponent<IEnemy>().Respawn();
     }
 
     void DisableEnemies()

@@ -13,8 +13,7 @@ public class SaveSystem : MonoBehaviour {
 		// Wipes every PlayerPrefs key, not only item entries, so the numbered keys always start
 		// from 0 with no leftovers from an earlier save.
 		PlayerPrefs.DeleteAll();
-		UI_Item[] allItems;
-		allItems = FindObjectsOfType<UI_Item>();
+		UI_Item[] allItems = FindObjectsOfType<UI_Item>();
 		int k = 0;
 		for (int i = 0; i < allItems.Length; i++)
 		{
@@ -25,7 +24,7 @@ public class SaveSystem : MonoBehaviour {
 				// Record format: id,px,py,pz,rx,ry,rz; LoadScene splits on commas and expects
 				// exactly this order. Numbers are written and read in the invariant culture, whose
 				// decimal point is never a comma.
-				string str = allItems[i].GetComponent<UI_Item>().itemID.ToString() + "," + allItems[i].transform.position.x.ToString(CultureInfo.InvariantCulture) + "," + allItems[i].transform.position.y.ToString(CultureInfo.InvariantCulture) + "," + allItems[i].transform.position.z.ToString(CultureInfo.InvariantCulture) + ","
+				string str = allItems[i].itemID.ToString() + "," + allItems[i].transform.position.x.ToString(CultureInfo.InvariantCulture) + "," + allItems[i].transform.position.y.ToString(CultureInfo.InvariantCulture) + "," + allItems[i].transform.position.z.ToString(CultureInfo.InvariantCulture) + ","
 						   + allItems[i].transform.eulerAngles.x.ToString(CultureInfo.InvariantCulture) + "," + allItems[i].transform.eulerAngles.y.ToString(CultureInfo.InvariantCulture) + "," + allItems[i].transform.eulerAngles.z.ToString(CultureInfo.InvariantCulture);
 				PlayerPrefs.SetString(k.ToString(), str);
 				Debug.Log(allItems[i]);
@@ -66,8 +65,7 @@ public class SaveSystem : MonoBehaviour {
 
 	void EmptyScene()
 	{
-		UI_Item[] allItems;
-		allItems = FindObjectsOfType<UI_Item>();
+		UI_Item[] allItems = FindObjectsOfType<UI_Item>();
 		for (int i = 0; i < allItems.Length; i++)
 		{
 			if (allItems[i].GetComponent<ItemMove>() == null)

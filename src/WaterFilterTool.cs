@@ -75,7 +75,6 @@ public class WaterFilterTool : MonoBehaviour, ITool {
 	{
 		// Only the first id in _spawnItemList is used; it indexes UI_ItemsList.allItems.
 		GameObject prefab = _itemList.allItems[_spawnItemList[0]];
-		GameObject newGameObj = Instantiate(prefab, _spawnPosition.position, prefab.transform.rotation);
-		_spawnedObj = newGameObj;
+		_spawnedObj = Instantiate(prefab, _spawnPosition.position, prefab.transform.rotation);
 	}
 }
