@@ -37,10 +37,10 @@ public class CookingStationTool : MonoBehaviour, ITool
     public void Activate()
     {
         print(name + " activated");
-        StartCoroutine(ProduceWater());
+        StartCoroutine(CookFood());
     }
 
-    private IEnumerator ProduceWater()
+    private IEnumerator CookFood()
     {
         inUse = true;
         _currentTimeToUse = UnityEngine.Random.Range(_minTimeToUse, _maxTimeToUse);
