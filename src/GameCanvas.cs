@@ -185,7 +185,7 @@ public class GameCanvas : MonoBehaviour
 	    {
 		    y = 0.3f;
 		    // The pot drops any yaw from the preview.
-		    craftedObject.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+		    craftedObject.transform.rotation = Quaternion.identity;
 		    _adsAfterCraft = true;
 	    }
 	    else if (craftedObject.transform.tag == "Second Floor")
@@ -195,7 +195,7 @@ public class GameCanvas : MonoBehaviour
 	    }
 	    else
 	    {
-		    craftedObject.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+		    craftedObject.transform.rotation = Quaternion.identity;
 	    }
 
 		// The flag is cleared right away so one placement shows at most one ad.
